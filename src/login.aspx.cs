@@ -1,0 +1,63 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data.SqlClient;
+using System.Configuration;
+
+
+namespace MaskAsk
+{
+    public partial class register : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            
+        }
+
+        public void load_password_ui()
+        {
+
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            SqlConnection myConnection2 = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
+            myConnection2.Open();
+
+            if(register_fname.Text.Equals("") ||  register_lname.Text.Equals("") || register_username.Text.Equals("") || register_password.Text.Equals("") || register_confirm.Text.Equals(""))
+            {
+                label_valid.Text = "All fields are reqiured";
+                return;
+
+
+            }
+
+            if(register_password.Text == register_confirm.Text)
+            {
+                string mystg2="insert into acount (username,password,fname,lname) values(@username,@password,@fname,@lname)";
+                SqlCommand myCommand = new SqlCommand(mystg2, myConnection2);
+                myCommand.Parameters.AddWithValue("@username", register_username.Text);
+                myCommand.Parameters.AddWithValue("@password", register_password.Text);
+                myCommand.Parameters.AddWithValue("@fname", register_fname.Text);
+                myCommand.Parameters.AddWithValue("@lname", register_lname.Text);
+                myCommand.ExecuteNonQuery();
+                Response.Redirect("login.aspx",true);
+
+
+            }
+            else
+            {
+                label_valid.Text = "Passwords don't match !";
+
+            }
+
+
+        }
+
+        protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+        {
+
+        }
+    }
+}
