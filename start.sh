@@ -8,7 +8,7 @@ RUN=$(mktemp -d)
 if [ ! -f src/bin/MaskAsk.dll ] || [ -n "$(find src stubs MaskAsk.csproj -newer src/bin/MaskAsk.dll -name '*.cs*')" ]; then
     dotnet build MaskAsk.csproj
 fi
-[ -f "$ROOT/App_Data/MaskAsk.db" ] || sqlite3 "$ROOT/App_Data/MaskAsk.db" < "$ROOT/App_Data/schema.sql" > /dev/null
+[ -f "$ROOT/App_Data/MaskAsk.db" ] || sqlite3 "$ROOT/App_Data/MaskAsk.db" < "$ROOT/App_Data/schema.sql"
 sed "s|@PORT@|$PORT|; s|@ROOT@|$ROOT|; s|@RUN@|$RUN|g" nginx.conf > "$RUN/nginx.conf"
 trap 'kill $mono $web 2>/dev/null; rm -rf "$RUN"' EXIT
 trap 'exit' INT TERM
