@@ -55,6 +55,29 @@ namespace MaskAsk
 
         }
 
+        protected void Button2_Click(object sender, EventArgs e)
+        {
+            SqlConnection myConnection2 = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
+            myConnection2.Open();
+
+            SqlCommand myCommand = new SqlCommand("select id from acount where username=@username and password=@password", myConnection2);
+            myCommand.Parameters.AddWithValue("@username", login_username.Text);
+            myCommand.Parameters.AddWithValue("@password", login_password.Text);
+            SqlDataReader my_reader = myCommand.ExecuteReader();
+
+            if (!my_reader.Read())
+            {
+                label_valid.Text = "Wrong username or password";
+                return;
+            }
+
+            int userId = my_reader.GetInt32(0);
+            Session["loged"] = true;
+            Session["userId"] = userId;
+            Response.Cookies["registered"].Value = userId.ToString();
+            Response.Redirect("questions.aspx", true);
+        }
+
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
 

@@ -17,5 +17,11 @@ namespace MaskAsk
         protected global::System.Web.UI.WebControls.Label label_valid;
 
         protected global::System.Web.UI.WebControls.Button Button1;
+
+        protected global::System.Web.UI.WebControls.TextBox login_username;
+
+        protected global::System.Web.UI.WebControls.TextBox login_password;
+
+        protected global::System.Web.UI.WebControls.Button Button2;
     }
 }
