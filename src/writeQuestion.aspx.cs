@@ -66,6 +66,7 @@ namespace MaskAsk
             {
                 Response.Cookies["anon_user"].Value = Guid.NewGuid().ToString();
                 Response.Cookies["anon_user"].Expires = DateTime.Now.AddDays(365);
+                Request.Cookies.Set(Response.Cookies["anon_user"]);
             }
         }
 
