@@ -43,6 +43,27 @@ namespace MaskAsk.Tests
                 "register_password", password, "register_confirm", confirm, "Button1", "Register");
         }
 
+        public string LogIn(string username, string password)
+        {
+            Get("login.aspx");
+            return Post("login.aspx", "login_username", username, "login_password", password, "Button2", "Log in");
+        }
+
+        // registers and logs in a new user; returns their id
+        public string SignUp()
+        {
+            string username = "user" + Guid.NewGuid().ToString("N");
+            Register(username, "secret", "secret");
+            LogIn(username, "secret");
+            return Sql($"select id from acount where username='{username}'");
+        }
+
+        public string Ask(string id, string question)
+        {
+            Get("writeQuestion.aspx?id=" + id);
+            return Post("writeQuestion.aspx?id=" + id, "text_question", question, "__EVENTTARGET", "link_send_ques");
+        }
+
         // runs a query on the site's database
         public static string Sql(string query)
         {
