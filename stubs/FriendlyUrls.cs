@@ -51,7 +51,7 @@ namespace Microsoft.AspNet.FriendlyUrls
                 {
                     page.PreInit += (s, a) =>
                     {
-                        if (String.Equals(page.MasterPageFile, "~/Site.Master", StringComparison.OrdinalIgnoreCase))
+                        if (String.Equals(VirtualPathUtility.ToAppRelative(page.MasterPageFile), "~/Site.Master", StringComparison.OrdinalIgnoreCase))
                         {
                             page.MasterPageFile = "~/Site.Mobile.Master";
                         }
