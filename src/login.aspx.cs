@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
@@ -75,6 +76,7 @@ namespace MaskAsk
             Session["loged"] = true;
             Session["userId"] = userId;
             Response.Cookies["registered"].Value = userId.ToString();
+            FormsAuthentication.SetAuthCookie(login_username.Text, false);
             Response.Redirect("questions.aspx", true);
         }
 
