@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Security.Cryptography;
 
 
 namespace MaskAsk
@@ -39,7 +40,9 @@ namespace MaskAsk
                 string mystg2="insert into acount (username,password,fname,lname) values(@username,@password,@fname,@lname)";
                 SqlCommand myCommand = new SqlCommand(mystg2, myConnection2);
                 myCommand.Parameters.AddWithValue("@username", register_username.Text);
-                myCommand.Parameters.AddWithValue("@password", register_password.Text);
+                byte[] salt = new byte[16];
+                RandomNumberGenerator.Create().GetBytes(salt);
+                myCommand.Parameters.AddWithValue("@password", hash_password(register_password.Text, salt));
                 myCommand.Parameters.AddWithValue("@fname", register_fname.Text);
                 myCommand.Parameters.AddWithValue("@lname", register_lname.Text);
                 myCommand.ExecuteNonQuery();
@@ -61,23 +64,36 @@ namespace MaskAsk
             SqlConnection myConnection2 = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
             myConnection2.Open();
 
-            SqlCommand myCommand = new SqlCommand("select id from acount where username=@username and password=@password", myConnection2);
+            SqlCommand myCommand = new SqlCommand("select id,password from acount where username=@username", myConnection2);
             myCommand.Parameters.AddWithValue("@username", login_username.Text);
-            myCommand.Parameters.AddWithValue("@password", login_password.Text);
             SqlDataReader my_reader = myCommand.ExecuteReader();
 
-            if (!my_reader.Read())
+            int userId = 0;
+            while (userId == 0 && my_reader.Read())
+            {
+                string password = my_reader.GetString(1);
+                if (hash_password(login_password.Text, Convert.FromBase64String(password.Split(':')[0])) == password)
+                    userId = my_reader.GetInt32(0);
+            }
+
+            if (userId == 0)
             {
                 label_valid.Text = "Wrong username or password";
                 return;
             }
 
-            int userId = my_reader.GetInt32(0);
             Session["loged"] = true;
             Session["userId"] = userId;
             Response.Cookies["registered"].Value = userId.ToString();
             FormsAuthentication.SetAuthCookie(login_username.Text, false);
             Response.Redirect("questions.aspx", true);
+        }
+
+        //salted PBKDF2 of a password, kept in acount.password as "salt:hash" (base64)
+        static string hash_password(string password, byte[] salt)
+        {
+            Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password, salt, 10000, HashAlgorithmName.SHA256);
+            return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(pbkdf2.GetBytes(32));
         }
 
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)

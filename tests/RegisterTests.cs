@@ -12,7 +12,7 @@ namespace MaskAsk.Tests
 
             visitor.Register(username, "secret", "secret");
             Assert.Equal("/login.aspx", visitor.Location);
-            Assert.Equal("1", Visitor.Sql($"select count(*) from acount where username='{username}' and password='secret'"));
+            Assert.Equal("1", Visitor.Sql($"select count(*) from acount where username='{username}' and password<>'secret'"));
 
             Assert.Contains("All fields are reqiured", visitor.Register(username + "x", "secret", "secret", fname: ""));
             Assert.Contains("Passwords don't match !", visitor.Register(username + "y", "secret", "other"));
