@@ -79,7 +79,7 @@ namespace System.Data.SqlClient
             return reader.GetString(i);
         }
 
-        // questionDate is stored as the text of DateTime.Now, as SQL Server would take it
+        // questionDate is stored as text: Mono.Data.Sqlite writes a DateTime parameter in ISO 8601
         public DateTime GetDateTime(int i)
         {
             return DateTime.Parse(reader.GetString(i));

@@ -32,7 +32,7 @@ namespace MaskAsk.Tests
             asker.Ask(id, "second question");
             other.Ask(id, "third question");
 
-            Assert.Equal("3|2", Visitor.Sql($"select count(*), count(distinct anon_user) from Questions where userId={id} and reply=0"));
+            Assert.Equal("3|2|3", Visitor.Sql($"select count(*), count(distinct anon_user), sum(date(questionDate) = date('now', 'localtime')) from Questions where userId={id} and reply=0"));
             owner.Get("questions.aspx");
             Assert.Contains("<p>first question</p>", owner.Page);
             Assert.Contains("<p>second question</p>", owner.Page);
