@@ -30,6 +30,7 @@ namespace MaskAsk
             if(register_fname.Text.Equals("") ||  register_lname.Text.Equals("") || register_username.Text.Equals("") || register_password.Text.Equals("") || register_confirm.Text.Equals(""))
             {
                 label_valid.Text = "All fields are reqiured";
+                myConnection2.Close();
                 return;
 
 
@@ -46,6 +47,7 @@ namespace MaskAsk
                 myCommand.Parameters.AddWithValue("@fname", register_fname.Text);
                 myCommand.Parameters.AddWithValue("@lname", register_lname.Text);
                 myCommand.ExecuteNonQuery();
+                myConnection2.Close();
                 Response.Redirect("login.aspx",true);
 
 
@@ -53,6 +55,7 @@ namespace MaskAsk
             else
             {
                 label_valid.Text = "Passwords don't match !";
+                myConnection2.Close();
 
             }
 
@@ -75,6 +78,8 @@ namespace MaskAsk
                 if (hash_password(login_password.Text, Convert.FromBase64String(password.Split(':')[0])) == password)
                     userId = my_reader.GetInt32(0);
             }
+            my_reader.Close();
+            myConnection2.Close();
 
             if (userId == 0)
             {

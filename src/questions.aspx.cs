@@ -57,6 +57,7 @@ namespace MaskAsk
                         SqlCommand myCommand2 = new SqlCommand(stg, myConnection3);
                         myCommand2.Parameters.AddWithValue("@answer", answer);
                         myCommand2.ExecuteNonQuery();
+                        myConnection3.Close();
 
                     }                
                       
@@ -69,6 +70,8 @@ namespace MaskAsk
                 label_no_questions.Visible = true;
 
             }
+            my_reader.Close();
+            myConnection2.Close();
            
         }
 
@@ -132,7 +135,8 @@ namespace MaskAsk
 
 
             }
-                     
+            my_reader.Close();
+            myConnection2.Close();
 
             return q;
         }
@@ -182,7 +186,8 @@ namespace MaskAsk
 
 
             }
-
+            my_reader.Close();
+            myConnection2.Close();
 
             return x;
 

@@ -58,6 +58,7 @@ namespace MaskAsk
             cm.Parameters.AddWithValue("@questionDate", date_now);
             cm.Parameters.AddWithValue("@anon_user", cook);
             cm.ExecuteNonQuery();
+            cn.Close();
         }    
 
         //load cookie
@@ -134,7 +135,8 @@ namespace MaskAsk
             {
                 q += "<font color=#FFD700 size=3> No Answers yet </font>";
             }
-                     
+            my_reader.Close();
+            myConnection2.Close();
 
             return q;
         }

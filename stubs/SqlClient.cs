@@ -79,6 +79,11 @@ namespace System.Data.SqlClient
             return reader.GetString(i);
         }
 
+        public void Close()
+        {
+            reader.Close();
+        }
+
         // questionDate is stored as text: Mono.Data.Sqlite writes a DateTime parameter in ISO 8601
         public DateTime GetDateTime(int i)
         {
