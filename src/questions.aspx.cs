@@ -146,10 +146,7 @@ namespace MaskAsk
         public string getBottom()
         {
 
-            string y = "<div class=wrapper><div id=copyright><p class=fl_left>Copyright &copy; 2018 - All Rights Reserved - qa-site.example</p></div></div>";
-            
-
-            return y;
+            return "<div class=wrapper><div id=copyright><p class=fl_left>Copyright &copy; 2018 - All Rights Reserved - qa-site.example</p></div></div>";
         }
 
         //question answered
