@@ -50,12 +50,11 @@ namespace MaskAsk
             SqlConnection cn = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
             cn.Open();
             int user_id = System.Convert.ToInt32(Session["userId_from_url"]);
-            DateTime date_now = System.DateTime.Now;
             string cook = Server.HtmlEncode(Request.Cookies["anon_user"].Value);
-            string st = "insert into Questions(question,userId,questionDate,reply,anon_user) values(@question," + user_id + ",@questionDate" + ",0" + ",@anon_user)";
+            string st = "insert into Questions(question,userId,questionDate,reply,anon_user) values(@question," + user_id + ",@questionDate,0,@anon_user)";
             SqlCommand cm = new SqlCommand(st, cn);
             cm.Parameters.AddWithValue("@question", q);
-            cm.Parameters.AddWithValue("@questionDate", date_now);
+            cm.Parameters.AddWithValue("@questionDate", DateTime.Now);
             cm.Parameters.AddWithValue("@anon_user", cook);
             cm.ExecuteNonQuery();
             cn.Close();
